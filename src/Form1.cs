@@ -1,8 +1,13 @@
 using System;
+using System.Collections;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
+using BitMiracle.LibTiff.Classic;
 
 namespace Project1
 {
@@ -484,6 +489,97 @@ namespace Project1
                 if (_Button2 != null)
                 {
                     _Button2.Click += eventHandler;
+                }
+            }
+        }
+
+        private void chkenablefeeder_CheckedChanged(object sender, EventArgs e)
+        {
+            chkenableduplex.Enabled = chkenablefeeder.Checked;
+        }
+
+        private void chkenablefeeder_Click(object sender, EventArgs e)
+        {
+            if (!chkenablefeeder.Checked)
+            {
+                chkenableduplex.Checked = false;
+            }
+        }
+
+        private void chkpanning_CheckedChanged(object sender, EventArgs e)
+        {
+            GroupBox1.Enabled = !chkpanning.Checked;
+        }
+
+        private void Button1_Click(object sender, EventArgs e)
+        {
+            if (OpenFileDialog1.ShowDialog() == DialogResult.OK)
+            {
+                ListBox1.Items.AddRange(OpenFileDialog1.FileNames);
+            }
+        }
+
+        private void Button2_Click(object sender, EventArgs e)
+        {
+            if (ColorDialog1.ShowDialog() == DialogResult.OK)
+            {
+                ListBox1.BackColor = ColorDialog1.Color;
+            }
+        }
+
+        private void Button3_Click(object sender, EventArgs e)
+        {
+            if (ListBox1.Items.Count == 0 || (!chkautosaveallpage.Checked && ListBox1.SelectedIndex < 0))
+            {
+                MessageBox.Show("There is no page to save.", Text);
+                return;
+            }
+
+            if (SaveFileDialog1.ShowDialog() == DialogResult.OK)
+            {
+                SaveTiff(SaveFileDialog1.FileName);
+            }
+        }
+
+        internal void SaveTiff(string fileName)
+        {
+            Compression compression = (Compression)Enum.Parse(typeof(Compression), cbotifcompression.Text, true);
+            IList pages = chkautosaveallpage.Checked ? (IList)ListBox1.Items : new object[] { ListBox1.SelectedItem };
+
+            using (Tiff tiff = Tiff.Open(fileName, "w"))
+            {
+                foreach (object page in pages)
+                {
+                    using (Bitmap bitmap = new Bitmap(page.ToString()))
+                    {
+                        BitmapData data = bitmap.LockBits(new Rectangle(Point.Empty, bitmap.Size), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+                        byte[] row = new byte[bitmap.Width * 3];
+
+                        tiff.SetField(TiffTag.IMAGEWIDTH, bitmap.Width);
+                        tiff.SetField(TiffTag.IMAGELENGTH, bitmap.Height);
+                        tiff.SetField(TiffTag.SAMPLESPERPIXEL, 3);
+                        tiff.SetField(TiffTag.BITSPERSAMPLE, 8);
+                        tiff.SetField(TiffTag.PHOTOMETRIC, Photometric.RGB);
+                        tiff.SetField(TiffTag.PLANARCONFIG, PlanarConfig.CONTIG);
+                        tiff.SetField(TiffTag.COMPRESSION, compression);
+
+                        for (int y = 0; y < bitmap.Height; y++)
+                        {
+                            Marshal.Copy(data.Scan0 + y * data.Stride, row, 0, row.Length);
+
+                            for (int x = 0; x < row.Length; x += 3)
+                            {
+                                byte blue = row[x];
+                                row[x] = row[x + 2];
+                                row[x + 2] = blue;
+                            }
+
+                            tiff.WriteScanline(row, y);
+                        }
+
+                        bitmap.UnlockBits(data);
+                        tiff.WriteDirectory();
+                    }
                 }
             }
         }
