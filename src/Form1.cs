@@ -88,21 +88,18 @@ namespace Project1
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler eventHandler = chkenablefeeder_CheckedChanged;
-                EventHandler eventHandler2 = chkenablefeeder_Click;
-
                 if (_chkenablefeeder != null)
                 {
-                    _chkenablefeeder.CheckedChanged -= eventHandler;
-                    _chkenablefeeder.Click -= eventHandler2;
+                    _chkenablefeeder.CheckedChanged -= chkenablefeeder_CheckedChanged;
+                    _chkenablefeeder.Click -= chkenablefeeder_Click;
                 }
 
                 _chkenablefeeder = value;
 
                 if (_chkenablefeeder != null)
                 {
-                    _chkenablefeeder.CheckedChanged += eventHandler;
-                    _chkenablefeeder.Click += eventHandler2;
+                    _chkenablefeeder.CheckedChanged += chkenablefeeder_CheckedChanged;
+                    _chkenablefeeder.Click += chkenablefeeder_Click;
                 }
             }
         }
@@ -187,18 +184,16 @@ namespace Project1
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler eventHandler = Button1_Click;
-
                 if (_Button1 != null)
                 {
-                    _Button1.Click -= eventHandler;
+                    _Button1.Click -= Button1_Click;
                 }
 
                 _Button1 = value;
 
                 if (_Button1 != null)
                 {
-                    _Button1.Click += eventHandler;
+                    _Button1.Click += Button1_Click;
                 }
             }
         }
@@ -241,18 +236,16 @@ namespace Project1
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler eventHandler = Button3_Click;
-
                 if (_Button3 != null)
                 {
-                    _Button3.Click -= eventHandler;
+                    _Button3.Click -= Button3_Click;
                 }
 
                 _Button3 = value;
 
                 if (_Button3 != null)
                 {
-                    _Button3.Click += eventHandler;
+                    _Button3.Click += Button3_Click;
                 }
             }
         }
@@ -449,18 +442,16 @@ namespace Project1
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler eventHandler = chkpanning_CheckedChanged;
-
                 if (_chkpanning != null)
                 {
-                    _chkpanning.CheckedChanged -= eventHandler;
+                    _chkpanning.CheckedChanged -= chkpanning_CheckedChanged;
                 }
 
                 _chkpanning = value;
 
                 if (_chkpanning != null)
                 {
-                    _chkpanning.CheckedChanged += eventHandler;
+                    _chkpanning.CheckedChanged += chkpanning_CheckedChanged;
                 }
             }
         }
@@ -475,18 +466,16 @@ namespace Project1
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             set
             {
-                EventHandler eventHandler = Button2_Click;
-
                 if (_Button2 != null)
                 {
-                    _Button2.Click -= eventHandler;
+                    _Button2.Click -= Button2_Click;
                 }
 
                 _Button2 = value;
 
                 if (_Button2 != null)
                 {
-                    _Button2.Click += eventHandler;
+                    _Button2.Click += Button2_Click;
                 }
             }
         }
